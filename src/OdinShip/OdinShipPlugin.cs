@@ -78,6 +78,12 @@ namespace OdinShip
         /// Holds the lock entry. It stays null until Awake binds it.
         /// </summary>
         private static ConfigEntry<bool> _serverConfigLocked = null;
+
+        /// <summary>
+        /// Keeps the config-file watcher alive for the plugin's lifetime. A watcher that nothing
+        /// references is collected and stops raising events.
+        /// </summary>
+        private FileSystemWatcher _watcher;
         public void Awake()
         { 
             // Receives the plugin instance. It runs before the first BuildPiece or Item below
@@ -1081,7 +1087,7 @@ namespace OdinShip
         {
             // Filters on the exact config file name inside BepInEx's config folder. Edits to any
             // other file there fire nothing.
-            FileSystemWatcher watcher = new FileSystemWatcher(BepInEx.Paths.ConfigPath, ConfigFileName);
+            FileSystemWatcher watcher = _watcher = new FileSystemWatcher(BepInEx.Paths.ConfigPath, ConfigFileName);
             watcher.Changed += ReadConfigValues;
             watcher.Created += ReadConfigValues;
             watcher.Renamed += ReadConfigValues;

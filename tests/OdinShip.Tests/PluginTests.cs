@@ -51,6 +51,8 @@ public class PluginTests : WorldTest
     [Fact]
     public void LiveReload_TakesAnEditedValue()
     {
+        GC.Collect();
+        GC.WaitForPendingFinalizers();
         try
         {
             Edit("false");
