@@ -84,6 +84,7 @@ namespace OdinShip
         /// references is collected and stops raising events.
         /// </summary>
         private FileSystemWatcher _watcher;
+
         public void Awake()
         { 
             // Receives the plugin instance. It runs before the first BuildPiece or Item below

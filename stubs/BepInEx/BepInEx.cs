@@ -14,26 +14,18 @@ namespace BepInEx
     [AttributeUsage(AttributeTargets.Class)]
     public class BepInPlugin : Attribute
     {
-        public BepInPlugin(string GUID, string Name, string Version)
-        {
-            this.GUID = GUID;
-            this.Name = Name;
-            this.Version = Version;
-        }
+        public BepInPlugin(string GUID, string Name, string Version) => this.GUID = GUID;
 
         public string GUID { get; }
-
-        public string Name { get; }
-
-        public string Version { get; }
     }
 
+    /// <summary>The chainloader, which skips a plugin beside an incompatible one, is not rebuilt.</summary>
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class BepInIncompatibility : Attribute
     {
-        public BepInIncompatibility(string IncompatibilityGUID) => this.IncompatibilityGUID = IncompatibilityGUID;
-
-        public string IncompatibilityGUID { get; }
+        public BepInIncompatibility(string IncompatibilityGUID)
+        {
+        }
     }
 
     /// <summary>Config is the file "&lt;GUID&gt;.cfg" in Paths.ConfigPath.</summary>

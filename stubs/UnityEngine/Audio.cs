@@ -38,7 +38,7 @@ namespace UnityEngine.Audio
         public AudioMixer(string name, params string[] groups)
         {
             this.name = name;
-            m_groups = groups.Select(g => new AudioMixerGroup { name = g, audioMixer = this }).ToArray();
+            m_groups = groups.Select(g => new AudioMixerGroup { name = g }).ToArray();
         }
 
         public AudioMixerGroup[] FindMatchingGroups(string subPath) => m_groups.Where(g => g.name.StartsWith(subPath)).ToArray();
@@ -46,6 +46,5 @@ namespace UnityEngine.Audio
 
     public class AudioMixerGroup : Object
     {
-        public AudioMixer audioMixer { get; internal set; }
     }
 }
