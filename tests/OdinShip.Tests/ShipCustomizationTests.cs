@@ -108,11 +108,7 @@ public class ShipCustomizationTests : WorldTest
     }
 
     [Theory]
-    [InlineData("chat")]
-    [InlineData("menu")]
-    [InlineData("console")]
-    [InlineData("inventory")]
-    [InlineData("other peer")]
+    [MemberData(nameof(Blocks))]
     [InlineData("other player")]
     [InlineData("nothing hovered")]
     [InlineData("no customization")]

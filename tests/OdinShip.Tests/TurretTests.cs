@@ -83,11 +83,7 @@ public class TurretTests : WorldTest
     }
 
     [Theory]
-    [InlineData("chat")]
-    [InlineData("menu")]
-    [InlineData("console")]
-    [InlineData("inventory")]
-    [InlineData("other peer")]
+    [MemberData(nameof(Blocks))]
     public void T_ChangesNothingWhenBlocked(string how)
     {
         Local.m_hovering = _turret.gameObject;

@@ -62,6 +62,8 @@ public abstract class WorldTest : IDisposable
         Input.SetKeysDown();
     }
 
+    public static TheoryData<string> Blocks => new() { "chat", "menu", "console", "inventory", "other peer" };
+
     /// <summary>Opens the window, focuses chat, or hands the ship to another peer.</summary>
     protected static void Block(string how, ZNetView view)
     {
