@@ -91,6 +91,9 @@ namespace ItemManager
         public Item(string assetBundleFileName, string prefabName)
         {
             Prefab = PrefabManager.RegisterPrefab(assetBundleFileName, prefabName);
+            ItemDrop.ItemData.SharedData shared = Prefab.GetComponent<ItemDrop>().m_itemData.m_shared;
+            shared.m_name = "$" + Key;
+            shared.m_description = "$" + Key + "_description";
             items.Add(this);
         }
 
@@ -123,9 +126,6 @@ namespace ItemManager
             string language = localization.GetSelectedLanguage();
             foreach (Item item in items)
             {
-                ItemDrop.ItemData.SharedData shared = item.Prefab.GetComponent<ItemDrop>().m_itemData.m_shared;
-                shared.m_name = "$" + item.Key;
-                shared.m_description = "$" + item.Key + "_description";
                 localization.AddWord(item.Key, item.Name.For(language));
                 localization.AddWord(item.Key + "_description", item.Description.For(language));
             }
