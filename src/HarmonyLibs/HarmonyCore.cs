@@ -19,6 +19,8 @@ internal class HarmonyCore
     private static MethodInfo SetConsoleColorMethod;
     private static TextWriter StandardOutStream;
 
+    private static ManualLogSource fallbackLog;
+
     private static HarmonyCore _instance;
     public static HarmonyCore Instance => _instance ??= new HarmonyCore();
 
@@ -44,8 +46,9 @@ internal class HarmonyCore
                 {
                     StandardOutStream =
                         standardOutStreamProperty.GetValue(null) as TextWriter;
-                    // Only this path enables coloured output.
-                    isInitialized = true;
+                    // Only this path enables coloured output, and only with a console stream and the
+                    // colour method.
+                    isInitialized = StandardOutStream != null && SetConsoleColorMethod != null;
                 }
             }
         }
@@ -72,7 +75,9 @@ internal class HarmonyCore
         if (!isInitialized)
         {
             // The fallback drops colour and always logs at Info level, even for "Error".
-            Logger.CreateLogSource(modName).LogInfo($"[{level}] {message}");
+            if (fallbackLog?.SourceName != modName)
+                fallbackLog = Logger.CreateLogSource(modName);
+            fallbackLog.LogInfo($"[{level}] {message}");
             return;
         }
 

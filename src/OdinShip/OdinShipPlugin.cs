@@ -457,7 +457,7 @@ namespace OdinShip
             PulleyElephantSeal.Name.Greek("Διακοσμητική σφραγίδα ελέφαντα τροχαλιών");
             PulleyElephantSeal.Name.Icelandic("Skreytt trisa fíla innsigli");
             PulleyElephantSeal.Name.Italian("Puleggia decorativa Elefante Sigillo");
-            PulleyElephantSeal.Name.Russian("Elefante marino de polea decorativa");
+            PulleyElephantSeal.Name.Russian("Декоративный шкив Морской слон");
             PulleyElephantSeal.Name.Spanish("Elefante marino de polea decorativa");
             PulleyElephantSeal.Description.Portuguese_Brazilian("Guincho decorativo Elefante Marinho");
             PulleyElephantSeal.Description.Chinese("装饰滑轮大象海豹");
@@ -468,7 +468,7 @@ namespace OdinShip
             PulleyElephantSeal.Description.Greek("Διακοσμητική σφραγίδα ελέφαντα τροχαλιών");
             PulleyElephantSeal.Description.Icelandic("Skreytt trisa fíla innsigli");
             PulleyElephantSeal.Description.Italian("Puleggia decorativa Elefante Sigillo");
-            PulleyElephantSeal.Description.Russian("Elefante marino de polea decorativa");
+            PulleyElephantSeal.Description.Russian("Декоративный шкив Морской слон");
             PulleyElephantSeal.Description.Spanish("Elefante marino de polea decorativa");
             PulleyElephantSeal.RequiredItems.Add("Wood", 10, true);
             PulleyElephantSeal.RequiredItems.Add("LeatherScraps", 4, true);
@@ -487,7 +487,7 @@ namespace OdinShip
             PulleyMarlin.Name.Danish("Dekorativ remskive blå marlin");
             PulleyMarlin.Name.English("Decorative Pulley Blue Marlin");
             PulleyMarlin.Name.French("Marlin bleu poulie décorative");
-            PulleyMarlin.Name.German("Διακοσμητική Τροχαλία Μπλε Μάρλιν");
+            PulleyMarlin.Name.German("Dekorative Riemenscheibe Blauer Marlin");
             PulleyMarlin.Name.Greek("Διακοσμητική Τροχαλία Μπλε Μάρλιν");
             PulleyMarlin.Name.Icelandic("Skreytt trissa blámerlingur");
             PulleyMarlin.Name.Italian("Puleggia decorativa blu Marlin");
@@ -498,7 +498,7 @@ namespace OdinShip
             PulleyMarlin.Description.Danish("Dekorativ remskive blå marlin");
             PulleyMarlin.Description.English("Decorative Pulley Blue Marlin");
             PulleyMarlin.Description.French("Marlin bleu poulie décorative");
-            PulleyMarlin.Description.German("Διακοσμητική Τροχαλία Μπλε Μάρλιν");
+            PulleyMarlin.Description.German("Dekorative Riemenscheibe Blauer Marlin");
             PulleyMarlin.Description.Greek("Διακοσμητική Τροχαλία Μπλε Μάρλιν");
             PulleyMarlin.Description.Icelandic("Skreytt trissa blámerlingur");
             PulleyMarlin.Description.Italian("Puleggia decorativa blu Marlin");
@@ -742,7 +742,7 @@ namespace OdinShip
             CarpentersTable.Name.German("Tischler Tisch");
             CarpentersTable.Name.Greek("Τραπέζι Ξυλουργών");
             CarpentersTable.Name.Icelandic("Trésmiðir Tafla");
-            CarpentersTable.Name.Italian("Gru decorativa del molo 1");
+            CarpentersTable.Name.Italian("Tavolo dei carpentieri");
             CarpentersTable.Name.Russian("Стол плотников");
             CarpentersTable.Name.Spanish("Mesa de carpinteros");
             CarpentersTable.Category.Set(ModName);

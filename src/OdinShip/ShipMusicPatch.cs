@@ -92,7 +92,7 @@ namespace OdinShip
                 {
                     // Usa UnityWebRequest para carregar o AudioClip e aguarda a conclusão
                     string fileUri = "file://" + osc;
-                    UnityWebRequest request = UnityWebRequestMultimedia.GetAudioClip(fileUri, AudioType.OGGVORBIS);
+                    using UnityWebRequest request = UnityWebRequestMultimedia.GetAudioClip(fileUri, AudioType.OGGVORBIS);
                     var op = request.SendWebRequest();
                     // This blocks the calling thread until the request finishes, so the clip list
                     // is complete before the playlist is touched.

@@ -156,8 +156,7 @@ public static class TurretModePatch
         // m_target and m_updateTargetTimer are not public, hence reflection. FieldRefAccess writes
         // the decrement back into the field.
         var currentTargetRef = AccessTools.Field(typeof(Turret), "m_target");
-        // Read once here, this old target is still what the dead check at the end tests, even
-        // after a new one was sent.
+        // Read once here; once a new target is sent, the dead check at the end tests that one.
         var currentTarget    = currentTargetRef.GetValue(__instance) as Character;
 
         // Se não há munição, limpa o alvo e regressa
@@ -209,8 +208,11 @@ public static class TurretModePatch
 
             // Atualiza o alvo apenas se mudou
             if (newTarget != currentTarget)
+            {
                 nview.InvokeRPC(ZNetView.Everybody, "RPC_SetTarget",
                     newTarget != null ? newTarget.GetZDOID() : ZDOID.None);
+                currentTarget = newTarget;
+            }
         }
 
         // Se o target atual morreu, limpa

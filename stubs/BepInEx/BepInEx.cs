@@ -60,10 +60,13 @@ namespace BepInEx
         }
     }
 
-    /// <summary>The console: colours are ANSI escapes written to the process's standard output.</summary>
+    /// <summary>
+    /// The console: colours are ANSI escapes written to the process's standard output. The host sets
+    /// StandardOutStream to null when the console is disabled.
+    /// </summary>
     public static class ConsoleManager
     {
-        public static TextWriter StandardOutStream { get; } = new StandardOut();
+        public static TextWriter StandardOutStream { get; set; } = new StandardOut();
 
         public static void SetConsoleColor(ConsoleColor color) =>
             StandardOutStream.Write($"\u001b[{((int)color < 8 ? 30 : 90) + "04261537"[(int)color & 7] - '0'}m");

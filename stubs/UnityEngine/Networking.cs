@@ -6,7 +6,7 @@ using NVorbis;
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         public enum Result
         {
@@ -41,6 +41,11 @@ namespace UnityEngine.Networking
                 error = e.Message;
             }
             return new UnityWebRequestAsyncOperation();
+        }
+
+        /// <summary>Nothing native is held here; the clip stays usable, as in Unity.</summary>
+        public void Dispose()
+        {
         }
     }
 

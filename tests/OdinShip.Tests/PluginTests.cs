@@ -107,11 +107,12 @@ public class PluginTests : WorldTest
     }
 
     [Fact]
-    public void HarmonyCore_FallsBackToALogSourceNamedAfterTheMod()
+    public void HarmonyCore_FallsBackToALogSourceNamedAfterTheModWhenTheConsoleIsDisabled()
     {
-        var initialized = Traverse.Create<HarmonyCore>().Field<bool>("isInitialized");
-        _ = HarmonyCore.Instance;
-        initialized.Value = false;
+        var instance = Traverse.Create<HarmonyCore>().Field<HarmonyCore>("_instance");
+        TextWriter console = BepInEx.ConsoleManager.StandardOutStream;
+        BepInEx.ConsoleManager.StandardOutStream = null;
+        instance.Value = null;
         try
         {
             string output = Capture(() => HarmonyCore.Instance.Init("OdinShip").Init(null).Vermelho("failed"));
@@ -120,7 +121,8 @@ public class PluginTests : WorldTest
         }
         finally
         {
-            initialized.Value = true;
+            BepInEx.ConsoleManager.StandardOutStream = console;
+            instance.Value = null;
         }
     }
 
