@@ -56,7 +56,7 @@ namespace OdinShip
         /// <summary>
         /// Log source named "OdinShip". ReadConfigValues writes its debug and error messages here.
         /// </summary>
-        public static readonly BepInEx.Logging.ManualLogSource OdinShip = Logger.CreateLogSource(ModName);
+        public static readonly BepInEx.Logging.ManualLogSource OdinShipLogger = Logger.CreateLogSource(ModName);
 
         /// <summary>
         /// The Harmony instance id is the plugin GUID. PatchAll at the end of Awake applies patches
@@ -1117,7 +1117,7 @@ namespace OdinShip
             if (!File.Exists(ConfigFileFullPath)) return;
             try
             {
-                OdinShip.LogDebug("ReadConfigValues called");
+                OdinShipLogger.LogDebug("ReadConfigValues called");
                 // Re-reads every bound entry from disk and raises SettingChanged for the entries
                 // whose value changed. Any exception, such as one from a malformed value, is
                 // caught below and only logged, so a bad edit does not stop the plugin.
@@ -1127,8 +1127,8 @@ namespace OdinShip
             {
                 // The exception is swallowed and only reported. The plugin stays loaded and the
                 // watcher keeps waiting for the next save.
-                OdinShip.LogError($"There was an issue loading your {ConfigFileName}");
-                OdinShip.LogError("Please check your config entries for spelling and format!");
+                OdinShipLogger.LogError($"There was an issue loading your {ConfigFileName}");
+                OdinShipLogger.LogError("Please check your config entries for spelling and format!");
             }
         }
 

@@ -77,15 +77,15 @@ namespace OdinShip
             // Caso não os encontre em nenhum dos locais
             if (oggFiles.Length == 0)
             {
-                OdinShipPlugin.OdinShip.LogInfo("[ShipMusicPatch] No 'osp_music*.ogg' file found.");
-                OdinShipPlugin.OdinShip.LogInfo("[ShipMusicPatch] The original navigation music will be used.");
+                OdinShipPlugin.OdinShipLogger.LogInfo("[ShipMusicPatch] No 'osp_music*.ogg' file found.");
+                OdinShipPlugin.OdinShipLogger.LogInfo("[ShipMusicPatch] The original navigation music will be used.");
 
                 // Marking loaded here stops the empty search from repeating on every update.
                 musicLoaded = true;
             }
             else
             {
-                OdinShipPlugin.OdinShip.LogInfo("[ShipMusicPatch] 'osp_music*.ogg' files found in: " + dllPath);
+                OdinShipPlugin.OdinShipLogger.LogInfo("[ShipMusicPatch] 'osp_music*.ogg' files found in: " + dllPath);
 
                 List<AudioClip> clips = new List<AudioClip>();
                 foreach (string osc in oggFiles)
@@ -104,14 +104,14 @@ namespace OdinShip
                     // A failing file is logged and skipped, and the remaining files still load.
                     if (request.result != UnityWebRequest.Result.Success)
                     {
-                        OdinShipPlugin.OdinShip.LogError("[ShipMusicPatch] Error loading AudioClip from " + osc + ": " + request.error);
+                        OdinShipPlugin.OdinShipLogger.LogError("[ShipMusicPatch] Error loading AudioClip from " + osc + ": " + request.error);
                     }
                     else
                     {
                         AudioClip clip = DownloadHandlerAudioClip.GetContent(request);
                         if (clip != null)
                         {
-                            OdinShipPlugin.OdinShip.LogInfo(string.Format("[ShipMusicPatch] AudioClip '{0}' loaded successfully. Duration: {1} seconds, Channels: {2}, Frequency: {3} Hz",
+                            OdinShipPlugin.OdinShipLogger.LogInfo(string.Format("[ShipMusicPatch] AudioClip '{0}' loaded successfully. Duration: {1} seconds, Channels: {2}, Frequency: {3} Hz",
                                 Path.GetFileName(osc), clip.length, clip.channels, clip.frequency));
                             clips.Add(clip);
                         }
@@ -122,7 +122,7 @@ namespace OdinShip
                 // update.
                 if (clips.Count == 0)
                 {
-                    OdinShipPlugin.OdinShip.LogError("[ShipMusicPatch] No AudioClips were loaded successfully.");
+                    OdinShipPlugin.OdinShipLogger.LogError("[ShipMusicPatch] No AudioClips were loaded successfully.");
                 }
                 else
                 {
@@ -149,7 +149,7 @@ namespace OdinShip
 
                     if (!found)
                     {
-                        OdinShipPlugin.OdinShip.LogError("[ShipMusicPatch] Song 'sailing' not found in MusicMan's playlist.");
+                        OdinShipPlugin.OdinShipLogger.LogError("[ShipMusicPatch] Song 'sailing' not found in MusicMan's playlist.");
                     }
 
                     musicLoaded = true;
@@ -173,7 +173,7 @@ namespace OdinShip
             }
             catch (Exception ex)
             {
-                OdinShipPlugin.OdinShip.LogError("[ShipMusicPatch] Error searching for folder 'OSPMusic': " + ex.Message);
+                OdinShipPlugin.OdinShipLogger.LogError("[ShipMusicPatch] Error searching for folder 'OSPMusic': " + ex.Message);
             }
             return null;
         }
