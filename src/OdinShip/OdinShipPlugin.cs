@@ -1088,22 +1088,22 @@ namespace OdinShip
         {
             // Filters on the exact config file name inside BepInEx's config folder. Edits to any
             // other file there fire nothing.
-            FileSystemWatcher watcher = _watcher = new FileSystemWatcher(BepInEx.Paths.ConfigPath, ConfigFileName);
-            watcher.Changed += ReadConfigValues;
-            watcher.Created += ReadConfigValues;
-            watcher.Renamed += ReadConfigValues;
+            _watcher = new FileSystemWatcher(BepInEx.Paths.ConfigPath, ConfigFileName);
+            _watcher.Changed += ReadConfigValues;
+            _watcher.Created += ReadConfigValues;
+            _watcher.Renamed += ReadConfigValues;
             // With subdirectories included, a file of the same name in any folder under ConfigPath
             // also raises events. The handler never looks at which file fired; it always checks
             // and reloads the top-level file.
-            watcher.IncludeSubdirectories = true;
+            _watcher.IncludeSubdirectories = true;
             // Passes the watcher's events to BepInEx's synchronizing object, so ReadConfigValues
             // runs on the main Unity thread instead of a thread-pool thread. Config.Reload raises
             // SettingChanged handlers, and those may touch Unity objects that must not be used off
             // the main thread.
-            watcher.SynchronizingObject = BepInEx.ThreadingHelper.SynchronizingObject;
+            _watcher.SynchronizingObject = BepInEx.ThreadingHelper.SynchronizingObject;
             // Raising is switched on last, after the handlers and the synchronizing object are
             // set. No event can arrive before they are in place.
-            watcher.EnableRaisingEvents = true;
+            _watcher.EnableRaisingEvents = true;
         }
 
         /// <summary>
