@@ -88,10 +88,10 @@ namespace OdinShip
                 OdinShipPlugin.OdinShipLogger.LogInfo("[ShipMusicPatch] 'osp_music*.ogg' files found in: " + dllPath);
 
                 List<AudioClip> clips = new List<AudioClip>();
-                foreach (string osc in oggFiles)
+                foreach (string oggFile in oggFiles)
                 {
                     // Usa UnityWebRequest para carregar o AudioClip e aguarda a conclusão
-                    string fileUri = "file://" + osc;
+                    string fileUri = "file://" + oggFile;
                     using UnityWebRequest request = UnityWebRequestMultimedia.GetAudioClip(fileUri, AudioType.OGGVORBIS);
                     var op = request.SendWebRequest();
                     // This blocks the calling thread until the request finishes, so the clip list
@@ -104,7 +104,7 @@ namespace OdinShip
                     // A failing file is logged and skipped, and the remaining files still load.
                     if (request.result != UnityWebRequest.Result.Success)
                     {
-                        OdinShipPlugin.OdinShipLogger.LogError("[ShipMusicPatch] Error loading AudioClip from " + osc + ": " + request.error);
+                        OdinShipPlugin.OdinShipLogger.LogError("[ShipMusicPatch] Error loading AudioClip from " + oggFile + ": " + request.error);
                     }
                     else
                     {
@@ -112,7 +112,7 @@ namespace OdinShip
                         if (clip != null)
                         {
                             OdinShipPlugin.OdinShipLogger.LogInfo(string.Format("[ShipMusicPatch] AudioClip '{0}' loaded successfully. Duration: {1} seconds, Channels: {2}, Frequency: {3} Hz",
-                                Path.GetFileName(osc), clip.length, clip.channels, clip.frequency));
+                                Path.GetFileName(oggFile), clip.length, clip.channels, clip.frequency));
                             clips.Add(clip);
                         }
                     }

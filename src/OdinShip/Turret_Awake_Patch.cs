@@ -24,12 +24,12 @@ internal static class Turret_Awake_Patch
     /// Takes the Turret and returns a ZNetView, like the replaced call, so the stack stays
     /// balanced. Listed names take the view from a parent, such as the ship carrying the turret.
     /// </summary>
-    private static ZNetView RetZNV(Turret go)
+    private static ZNetView RetZNV(Turret turret)
     {
         // Se for uma ship para as armas 
-        return Names.Contains((go).name)
-            ? go.GetComponentInParent<ZNetView>()     // ship
-            : go.GetComponent<ZNetView>();            // default
+        return Names.Contains(turret.name)
+            ? turret.GetComponentInParent<ZNetView>()     // ship
+            : turret.GetComponent<ZNetView>();            // default
     }
     
     /// <summary>

@@ -26,14 +26,14 @@ public static class WaterEffectsCreatePatch
                 {
                     // Only trigger BoxColliders named "EffectTriggerOff" within a 0.1 radius of
                     // the humanoid mute effects. Everything else creates normally.
-                    var col = Physics.OverlapSphere(humanoid.transform.position, 0.1f);
-                    foreach (var item in col)
+                    var colliders = Physics.OverlapSphere(humanoid.transform.position, 0.1f);
+                    foreach (var item in colliders)
                     {
                         if (item.gameObject.name == "EffectTriggerOff")
                         {
-                            if (item is BoxCollider volume1)
+                            if (item is BoxCollider volume)
                             {
-                                if (volume1.isTrigger)
+                                if (volume.isTrigger)
                                 {
                                     __result = new GameObject[0];
                                     return false;
