@@ -59,7 +59,7 @@ public static class TurretModePatch
         if (nview != null && nview.IsValid())
         {
             // Ler valor do ZDO
-            var currentMode = (TurretMode)nview.GetZDO().GetInt(TurretModeKey, 0);
+            var currentMode = (TurretMode)nview.GetZDO().GetInt(TurretModeKey, (int)TurretMode.Off);
 
             // Escolha a string de display
             var modeText = "Off";
@@ -106,9 +106,9 @@ public static class TurretModePatch
             if (nview == null || !nview.IsValid() || !nview.IsOwner()) return;
 
             // Ciclar o valor de TurretMode (0,1,2 → depois volta a 0)
-            var currentMode = (TurretMode)nview.GetZDO().GetInt(TurretModeKey, 0);
+            var currentMode = nview.GetZDO().GetInt(TurretModeKey, (int)TurretMode.Off);
             // Cycles the stored int 0 → 1 → 2 → 0; for example (2 + 1) % 3 = 0.
-            var newMode     = ((int)currentMode + 1) % 3; // se 3 virar 0
+            var newMode     = (currentMode + 1) % 3; // se 3 virar 0
             var displayMode = (TurretMode)newMode;
 
             // Grava novo modo no ZDO
