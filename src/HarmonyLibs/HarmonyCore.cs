@@ -81,10 +81,9 @@ internal class HarmonyCore
             return;
         }
 
-        ConsoleColor originalColor = ConsoleColor.Gray;
         // The tag is printed in gray. For example "Info" is padded to "Info   " and "Error" to
         // "Error  ", so messages line up.
-        SetConsoleColorMethod.Invoke(null, new object[] { originalColor });
+        SetConsoleColorMethod.Invoke(null, new object[] { ConsoleColor.Gray });
 
         // Escreve a tag no console
         StandardOutStream.Write($"[{level.PadRight(7)}  : BepInEx] ");
