@@ -915,7 +915,7 @@ namespace OdinShip
             // silver bolts below follow the same pattern, using one Bronze, Iron or Silver in
             // place of the bone.
             AMMO_BONES1.CraftAmount = 20;
-            /// AMMO_BRONZE1 BoltBronze_OdinShip
+            // AMMO_BRONZE2 BoltBronze_OdinShip
             var AMMO_BRONZE2 = new ItemManager.Item("odinship", "BoltBronze_OdinShip");
             AMMO_BRONZE2.Name.Portuguese_Brazilian("Seta de Bronze");
             AMMO_BRONZE2.Name.Chinese("弩炮的青铜箭头");
@@ -943,7 +943,7 @@ namespace OdinShip
             AMMO_BRONZE2.RequiredItems.Add("RoundLog", 5);
             AMMO_BRONZE2.RequiredItems.Add("Bronze", 1);
             AMMO_BRONZE2.CraftAmount = 20;
-            /// AMMO_Iron1 BoltIron_OdinShip
+            // AMMO_IRON3 BoltIron_OdinShip
             var AMMO_IRON3 = new ItemManager.Item("odinship", "BoltIron_OdinShip");
             AMMO_IRON3.Name.Portuguese_Brazilian("Seta de Ferro");
             AMMO_IRON3.Name.Chinese("弩炮铁箭");
@@ -971,7 +971,7 @@ namespace OdinShip
             AMMO_IRON3.RequiredItems.Add("RoundLog", 5);
             AMMO_IRON3.RequiredItems.Add("Iron", 1);
             AMMO_IRON3.CraftAmount = 20;
-            /// AMMO_Silver1 BoltSilver_OdinShip
+            // AMMO_SILVER4 BoltSilver_OdinShip
             var AMMO_SILVER4 = new ItemManager.Item("odinship", "BoltSilver_OdinShip");
             AMMO_SILVER4.Name.Portuguese_Brazilian("Seta de Prata");
             AMMO_SILVER4.Name.Chinese("弩炮银箭");
